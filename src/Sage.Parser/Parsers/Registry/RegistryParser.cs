@@ -49,7 +49,11 @@ namespace Sage.Parser.Parsers.Registry
         {
             // Carefully bring back any value that might be associated with the path/key/hive/name value
             RegistryHelper regKey = new RegistryHelper(registryAttribute.Hive, registryAttribute.SubKey);
-            parseableBaseObj.Value = regKey.GetKeyValue(registryAttribute.ValueName);
+            object value = regKey.GetKeyValue(registryAttribute.ValueName);
+            if (value != null)
+            {
+                AddNameValuePairToCollection(registryAttribute.Name, value.ToString());
+            }
         }
     }
 }
