@@ -80,7 +80,7 @@ namespace Sage.Parser.Tests
             Assert.Contains("Example", console);
             Assert.Contains("The required argument 'Name' is missing.", console);
             Assert.Contains("[-Port:{number}]", console);
-            Assert.Contains("-Port:{number}", console);
+            Assert.Contains("\n    -Port:{number}", console);
             Assert.Contains("The port to use", console);
 
             string window = parser.GetUsageMessage(CommandLineParser.UsageStyle.Window, "Example");
