@@ -18,8 +18,8 @@ namespace Sage.Diagnostics
         /// <param name="args">The values for the format</param>
         public static void WriteLine(object sender, string format, params object[] args)
         {
-            string message = (args == null || args.Length == 0) ? format : String.Format(format, args);
-            Trace.WriteLine(message, (sender == null) ? null : sender.GetType().FullName);
+            string message = (args.Length == 0) ? format : String.Format(format, args);
+            Trace.WriteLine(message, sender.GetType().FullName);
         }
     }
 }
