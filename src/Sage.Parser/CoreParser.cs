@@ -34,9 +34,9 @@ namespace Sage.Parser
         /// </summary>
         public bool AllowUnrecognizedArgs
         {
-            get { return m_suspendExceptions; }
+            get { return m_allowUnrecognizedArgs; }
 
-            set { m_suspendExceptions = value; }
+            set { m_allowUnrecognizedArgs = value; }
         }
 
         internal List<Object> RegisteredOwners
@@ -472,7 +472,7 @@ namespace Sage.Parser
         private Dictionary<string, ParseableNameValueObj> m_ownerValues = new Dictionary<string, ParseableNameValueObj>();
         private List<ParseableBaseObj> m_discoveredArgs = new List<ParseableBaseObj>();
 
-        private bool m_suspendExceptions = false;
+        private bool m_allowUnrecognizedArgs = false;
 
         // A collection of owners of this parser instance
         private List<Object> m_registeredOwners = new List<Object>();

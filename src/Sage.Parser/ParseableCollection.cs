@@ -91,12 +91,12 @@ namespace Sage.Parser
         /// <returns></returns>
         public IEnumerator GetEnumerator()
         {
-            Collection<ParseableBaseObj> sortedCollection = new Collection<ParseableBaseObj>();
+            Collection<ParseableBaseObj> valueCollection = new Collection<ParseableBaseObj>();
             foreach (ParseableBaseObj o in m_collection.Values)
             {
-                sortedCollection.Add(o);
+                valueCollection.Add(o);
             }
-            return sortedCollection.GetEnumerator();
+            return valueCollection.GetEnumerator();
         }
         #endregion IEnumerable
 

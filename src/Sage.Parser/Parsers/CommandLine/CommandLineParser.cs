@@ -232,7 +232,7 @@ namespace Sage.Parser.Parsers.CommandLine
                     Collection<CommandUsage> usages = ((ICommandLine) owner).GetExampleUsage();
                     if ((usages != null) && (usages.Count > 0))
                     {
-                        int maxDesLen = getMaxCommandLength(usages);
+                        int maxDesLen = getMaxDescriptionLength(usages);
                         foreach (CommandUsage usage in usages)
                         {
                             if (!String.IsNullOrEmpty(usage.Description))
@@ -266,7 +266,7 @@ namespace Sage.Parser.Parsers.CommandLine
             return sbMain.ToString();
         }
 
-        private int getMaxCommandLength(Collection<CommandUsage> commands)
+        private int getMaxDescriptionLength(Collection<CommandUsage> commands)
         {
             int maxLen = 0;
             foreach (CommandUsage c in commands)
@@ -284,7 +284,7 @@ namespace Sage.Parser.Parsers.CommandLine
             string eol = "\n";
             StringBuilder sbMain = new StringBuilder();
             StringBuilder sbLine1 = new StringBuilder();
-            StringBuilder sbLine2 = new StringBuilder();
+            StringBuilder sbOptions = new StringBuilder();
 
             sbMain.Append(eol);
             sbMain.Append(appTitle);
@@ -297,7 +297,7 @@ namespace Sage.Parser.Parsers.CommandLine
                 sbMain.Append(eol);
             }
 
-            sbLine2.Append("Options:\n");
+            sbOptions.Append("Options:\n");
             int curLen = sbMain.Length;
 
             // The actual numer of chars in window.  This is used for wrapping the first line - as
@@ -333,11 +333,11 @@ namespace Sage.Parser.Parsers.CommandLine
 
                 // Not really concerned about much word wrap - 
                 // allow the window to continue past its boundaries...
-                sbLine2.Append(String.Format("{0}{1}{2}", name, spacing, clAttribute.Description));
-                sbLine2.Append(eol);
+                sbOptions.Append(String.Format("{0}{1}{2}", name, spacing, clAttribute.Description));
+                sbOptions.Append(eol);
             }
 
-            return String.Format("{0}\n{1}", sbMain.ToString(), sbLine2.ToString());
+            return String.Format("{0}\n{1}", sbMain.ToString(), sbOptions.ToString());
         }
 
         private string[] m_commandLineArgs;
