@@ -176,8 +176,7 @@ namespace Sage.Parser
                 propertyFieldMethodName = propertyFieldMethodName.ToLower();
                 if (m_ownerValues.ContainsKey(propertyFieldMethodName))
                 {
-                    ParseableNameValueObj x = m_ownerValues[propertyFieldMethodName];
-                    return x;
+                    return m_ownerValues[propertyFieldMethodName];
                 }
             }
             return null;
@@ -283,7 +282,7 @@ namespace Sage.Parser
             {
                 // Attempt to convert the value from its raw string form to the
                 // resultant form by calling registered setter.
-                convertedParamValue = Sage.Parser.ParseableBaseObj.ConvertParamValue(paramValue, obj);
+                convertedParamValue = ParseableBaseObj.ConvertParamValue(paramValue, obj);
                 obj.Value = convertedParamValue;
             }
             catch (InvalidCastException)

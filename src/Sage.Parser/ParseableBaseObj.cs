@@ -243,19 +243,17 @@ namespace Sage.Parser
          // strings 
          else if (foundObjType == typeof(string))
          {
-            string temp = Convert.ToString(paramValue);
-
             if (parseableBaseObj.AssociatedAttribute.ConversionType == typeof(int))
             {
-               argData = Convert.ToInt32(temp);
+               argData = Convert.ToInt32(paramValue);
             }
             else if (parseableBaseObj.AssociatedAttribute.ConversionType == typeof(string))
             {
-               argData = temp;
+               argData = paramValue;
             }
             else if (parseableBaseObj.AssociatedAttribute.ConversionType == typeof(bool))
             {
-               argData = Convert.ToBoolean(temp);
+               argData = Convert.ToBoolean(paramValue);
             }
             else if (parseableBaseObj.AssociatedAttribute.ConversionType.IsEnum)
             {

@@ -127,8 +127,7 @@ namespace Sage.Parser
       {
          if (Owner != null && m_setMethodInfo != null)
          {
-            object[] tmp = { value };
-            m_setMethodInfo.Invoke(Owner, tmp);
+            m_setMethodInfo.Invoke(Owner, new object[] { value });
          }
       }
    }

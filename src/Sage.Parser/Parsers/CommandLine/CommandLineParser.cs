@@ -283,7 +283,6 @@ namespace Sage.Parser.Parsers.CommandLine
         {
             string eol = "\n";
             StringBuilder sbMain = new StringBuilder();
-            StringBuilder sbLine1 = new StringBuilder();
             StringBuilder sbOptions = new StringBuilder();
 
             sbMain.Append(eol);
