@@ -116,7 +116,7 @@ namespace Sage.Parser
             
             OnParseFinished();
 
-            if (this[m_helpArgName1] == null && this[m_helpArgName2] == null)
+            if (this[m_helpArgLongName] == null && this[m_helpArgShortName] == null)
             {
                 // Checks that all required args are loaded...
                 CheckRequiredArgs();
@@ -476,8 +476,8 @@ namespace Sage.Parser
         // A collection of owners of this parser instance
         private List<Object> m_registeredOwners = new List<Object>();
 
-        private const string m_helpArgName1 = "help";
-        private const string m_helpArgName2 = "?";
+        private const string m_helpArgLongName = "help";
+        private const string m_helpArgShortName = "?";
         private string m_thrownExceptionMessage;
         
 

@@ -53,8 +53,8 @@ namespace Sage.Parser.Parsers.CommandLine
                 switch (commandLineParameter[0])
                 {
                     // The usual command line argmuent delimiters
-                    case m_argDelim1:
-                    case m_argDelim2:
+                    case m_dashArgDelim:
+                    case m_slashArgDelim:
                         keepParsing = processArg(commandLineParameter);
                         break;
 
@@ -342,8 +342,8 @@ namespace Sage.Parser.Parsers.CommandLine
         private string[] m_commandLineArgs;
 
         // these two entries are mutually exclusive...
-        private const char m_argDelim1 = '-';
-        private const char m_argDelim2 = '/';
+        private const char m_dashArgDelim = '-';
+        private const char m_slashArgDelim = '/';
 
         private Regex m_spliter
             = new Regex(@"^-{1,2}|^/|=|:", RegexOptions.Compiled | RegexOptions.IgnoreCase);
