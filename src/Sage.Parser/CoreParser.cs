@@ -396,34 +396,34 @@ namespace Sage.Parser
         /// and the owning instance containing the metadata.
         /// </summary>
         /// <param name="memberInfo">MemberInfo to process</param>
-        /// <param name="ParseableContentAttribute"></param>
+        /// <param name="parseableContentAttribute"></param>
         /// <param name="parseableContent"></param>
         /// <returns>True if the attribute is parseable</returns>
-        protected bool ProcessParseableContentAttribute(MemberInfo memberInfo, ParseValueAttribute ParseableContentAttribute, object parseableContent)
+        protected bool ProcessParseableContentAttribute(MemberInfo memberInfo, ParseValueAttribute parseableContentAttribute, object parseableContent)
         {
             if (memberInfo == null) throw new ArgumentNullException("memberInfo");
-            if (ParseableContentAttribute == null) throw new ArgumentNullException("ParseableContentAttribute");
+            if (parseableContentAttribute == null) throw new ArgumentNullException("parseableContentAttribute");
             if (parseableContent == null) throw new ArgumentNullException("parseableContent");
 
-            if (String.IsNullOrEmpty(ParseableContentAttribute.Name))
+            if (String.IsNullOrEmpty(parseableContentAttribute.Name))
             {
                 // If the attribute does not specify a name, use the property or field name...
-                ParseableContentAttribute.Name = memberInfo.Name;
+                parseableContentAttribute.Name = memberInfo.Name;
             }
 
             if (memberInfo is PropertyInfo)
             {
                 PropertyInfo property = (PropertyInfo)memberInfo;
-                if (ParseableContentAttribute.ConversionType == typeof(Nullable))
+                if (parseableContentAttribute.ConversionType == typeof(Nullable))
                 {
                     // Set conversion type...
-                    ParseableContentAttribute.ConversionType = property.PropertyType;
+                    parseableContentAttribute.ConversionType = property.PropertyType;
                 }
-                ParseableMethodObj obj = new ParseableMethodObj(ParseableContentAttribute, parseableContent, property);
-                if (ParseableContentAttribute.DefaultValue != null && obj.Value == null)
+                ParseableMethodObj obj = new ParseableMethodObj(parseableContentAttribute, parseableContent, property);
+                if (parseableContentAttribute.DefaultValue != null && obj.Value == null)
                 {
                     // Apply the default value...
-                    obj.Value = ParseableBaseObj.ConvertParamValue(ParseableContentAttribute.DefaultValue.ToString(), obj);
+                    obj.Value = ParseableBaseObj.ConvertParamValue(parseableContentAttribute.DefaultValue.ToString(), obj);
                 }
                 m_discoveredArgs.Add(obj);
                 return true;
@@ -431,16 +431,16 @@ namespace Sage.Parser
             else if (memberInfo is MethodInfo)
             {
                 MethodInfo method = (MethodInfo)memberInfo;
-                if (ParseableContentAttribute.ConversionType == typeof(Nullable))
+                if (parseableContentAttribute.ConversionType == typeof(Nullable))
                 {
                     // Set conversion type...
-                    ParseableContentAttribute.ConversionType = method.ReturnType;
+                    parseableContentAttribute.ConversionType = method.ReturnType;
                 }
-                ParseableMethodObj obj = new ParseableMethodObj(ParseableContentAttribute, parseableContent, method);
-                if (ParseableContentAttribute.DefaultValue != null && obj.Value == null)
+                ParseableMethodObj obj = new ParseableMethodObj(parseableContentAttribute, parseableContent, method);
+                if (parseableContentAttribute.DefaultValue != null && obj.Value == null)
                 {
                     // Apply the default value...
-                    obj.Value = ParseableBaseObj.ConvertParamValue(ParseableContentAttribute.DefaultValue.ToString(), obj);
+                    obj.Value = ParseableBaseObj.ConvertParamValue(parseableContentAttribute.DefaultValue.ToString(), obj);
                 }
                 m_discoveredArgs.Add(obj);
                 return true;
@@ -448,16 +448,16 @@ namespace Sage.Parser
             else if (memberInfo is FieldInfo)
             {
                 FieldInfo field = (FieldInfo)memberInfo;
-                if (ParseableContentAttribute.ConversionType == typeof(Nullable))
+                if (parseableContentAttribute.ConversionType == typeof(Nullable))
                 {
                     // Set conversion type...
-                    ParseableContentAttribute.ConversionType = field.FieldType;
+                    parseableContentAttribute.ConversionType = field.FieldType;
                 }
-                ParseableFieldObj obj = new ParseableFieldObj(ParseableContentAttribute, parseableContent, field);
-                if (ParseableContentAttribute.DefaultValue != null && obj.Value == null)
+                ParseableFieldObj obj = new ParseableFieldObj(parseableContentAttribute, parseableContent, field);
+                if (parseableContentAttribute.DefaultValue != null && obj.Value == null)
                 {
                     // Apply the default value...
-                    obj.Value = ParseableBaseObj.ConvertParamValue(ParseableContentAttribute.DefaultValue.ToString(), obj);
+                    obj.Value = ParseableBaseObj.ConvertParamValue(parseableContentAttribute.DefaultValue.ToString(), obj);
                 }
                 m_discoveredArgs.Add(obj);
                 return true;

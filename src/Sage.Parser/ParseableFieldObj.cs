@@ -21,8 +21,8 @@ namespace Sage.Parser
         /// <param name="parseableContentAttribute">    ParseableContentAttribute Class containing meta-data about the new field > Required </param>
         /// <param name="propertyOwner">  object           Class that contains this field attribute                             > Required </param>
         /// <param name="fieldInfo">      FieldInfo          Field of the property owner that this instance wraps             > Required </param>
-        public ParseableFieldObj(ParseValueAttribute ParseableContentAttribute, object propertyOwner, FieldInfo fieldInfo)
-            : base(ParseableContentAttribute, propertyOwner)
+        public ParseableFieldObj(ParseValueAttribute parseableContentAttribute, object propertyOwner, FieldInfo fieldInfo)
+            : base(parseableContentAttribute, propertyOwner)
         {
             m_fieldInfo = fieldInfo;
             m_propertyType = fieldInfo.FieldType;

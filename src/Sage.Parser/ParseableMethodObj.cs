@@ -18,8 +18,8 @@ namespace Sage.Parser
       /// <summary>
       /// Used by methods to initialize and confirm adherence to various criteria
       /// </summary>
-      public ParseableMethodObj(ParseValueAttribute ParseableContentAttribute, object propertyOwner, MethodInfo mi)
-         : base(ParseableContentAttribute, propertyOwner)
+      public ParseableMethodObj(ParseValueAttribute parseableContentAttribute, object propertyOwner, MethodInfo mi)
+         : base(parseableContentAttribute, propertyOwner)
       {
          // for initial release only - property support ONLY: 1.1.0.0
          if (IsTypeSupported(mi.ReturnType))
@@ -27,9 +27,9 @@ namespace Sage.Parser
             m_propertyType = mi.ReturnType;
             
             // possibly set the display name for the object
-            if (ParseableContentAttribute is CommandLineAttribute)
+            if (parseableContentAttribute is CommandLineAttribute)
             {
-               CommandLineAttribute cmdAttr = (CommandLineAttribute)ParseableContentAttribute;
+               CommandLineAttribute cmdAttr = (CommandLineAttribute)parseableContentAttribute;
                if (!string.IsNullOrEmpty(cmdAttr.DisplayName))
                {
                   // cannot use bool displaynames since bools can't TAKE arguments
@@ -48,11 +48,11 @@ namespace Sage.Parser
       /// Used by all properties (which use setters and getters as opposed to methods) to initialize and confirm adherence to
       /// various criteria
       /// </summary>
-      public ParseableMethodObj(ParseValueAttribute ParseableContentAttribute, object propertyOwner, PropertyInfo pi)
-         : base(ParseableContentAttribute, propertyOwner)
+      public ParseableMethodObj(ParseValueAttribute parseableContentAttribute, object propertyOwner, PropertyInfo pi)
+         : base(parseableContentAttribute, propertyOwner)
       
       {
-         if (ParseableContentAttribute == null || propertyOwner == null || pi == null)
+         if (parseableContentAttribute == null || propertyOwner == null || pi == null)
             throw new ArgumentNullException();
 
          // for initial release:  property support only: 1.1.0.0
@@ -63,9 +63,9 @@ namespace Sage.Parser
             m_getMethodInfo = pi.GetGetMethod();
 
             // possibly set the display name for the object
-            if (ParseableContentAttribute is CommandLineAttribute)
+            if (parseableContentAttribute is CommandLineAttribute)
             {
-               CommandLineAttribute cmdAttr = (CommandLineAttribute)ParseableContentAttribute;
+               CommandLineAttribute cmdAttr = (CommandLineAttribute)parseableContentAttribute;
                if (!string.IsNullOrEmpty(cmdAttr.DisplayName))
                {
                   // cannot use bool displaynames since bools can't TAKE arguments
