@@ -33,11 +33,11 @@ namespace Sage.Parser.Parsers.Ini
         /// </summary>
         protected override void ParseInputs()
         {
-            foreach (ParseableBaseObj INIParam in DiscoveredArgs)
+            foreach (ParseableBaseObj iniParam in DiscoveredArgs)
             {
-                if (INIParam.Value != null)
+                if (iniParam.Value != null)
                 {
-                    this.AddNameValuePairToCollection(INIParam.AssociatedAttribute.Name, INIParam.Value.ToString());
+                    this.AddNameValuePairToCollection(iniParam.AssociatedAttribute.Name, iniParam.Value.ToString());
                 }
             }
         }
@@ -70,27 +70,27 @@ namespace Sage.Parser.Parsers.Ini
         private void generateOutput(StringBuilder dump, StringBuilder commandLine)
         {
             StringBuilder sb = new StringBuilder();
-            string ArgSwitch = "";
-            string ArgValue = "";
-            object INIArg = null;
+            string argSwitch = "";
+            string argValue = "";
+            object iniArg = null;
 
-            foreach (ParseableBaseObj INIParam in DiscoveredArgs)
+            foreach (ParseableBaseObj iniParam in DiscoveredArgs)
             {
-                ArgSwitch = INIParam.AssociatedAttribute.Name;
-                ArgValue = "";
+                argSwitch = iniParam.AssociatedAttribute.Name;
+                argValue = "";
 
-                if (INIParam.Value != null)
+                if (iniParam.Value != null)
                 {
-                    INIArg = ParseableBaseObj.ConvertParamValue(INIParam.Value.ToString(), INIParam);
+                    iniArg = ParseableBaseObj.ConvertParamValue(iniParam.Value.ToString(), iniParam);
 
-                    if (INIArg != null)
-                        ArgValue = INIArg.ToString();
+                    if (iniArg != null)
+                        argValue = iniArg.ToString();
                 }
 
-                sb.Append(String.Format(" {0}=\"{1}\"", ArgSwitch, ArgValue));
+                sb.Append(String.Format(" {0}=\"{1}\"", argSwitch, argValue));
                 
                 if (dump != null)
-                    dump.Append(String.Format("{0}=\"{1}\"\n", ArgSwitch, ArgValue));
+                    dump.Append(String.Format("{0}=\"{1}\"\n", argSwitch, argValue));
             }
 
             if (commandLine != null)
