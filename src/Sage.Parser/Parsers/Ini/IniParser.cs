@@ -69,7 +69,6 @@ namespace Sage.Parser.Parsers.Ini
         /// </summary>
         private void generateOutput(StringBuilder dump, StringBuilder commandLine)
         {
-            StringBuilder sb = new StringBuilder();
             string argSwitch = "";
             string argValue = "";
             object iniArg = null;
@@ -87,14 +86,12 @@ namespace Sage.Parser.Parsers.Ini
                         argValue = iniArg.ToString();
                 }
 
-                sb.Append(String.Format(" {0}=\"{1}\"", argSwitch, argValue));
-                
+                if (commandLine != null)
+                    commandLine.Append(String.Format(" {0}=\"{1}\"", argSwitch, argValue));
+
                 if (dump != null)
                     dump.Append(String.Format("{0}=\"{1}\"\n", argSwitch, argValue));
             }
-
-            if (commandLine != null)
-                commandLine.Append(sb.ToString());
         }
         #endregion
     }
