@@ -77,7 +77,7 @@ namespace Sage.Parser.Parsers.CommandLine
             string currentArgSwitchName = null;
 
             // Break the current command lin parameter into its components...
-            string[] splitParams = m_spliter.Split(commandLineParameter, 3);
+            string[] splitParams = m_argSplitter.Split(commandLineParameter, 3);
 
             // See if there was any split results...
             if (splitParams == null)
@@ -95,7 +95,7 @@ namespace Sage.Parser.Parsers.CommandLine
                     {
                         // It must be a value determined by the prior arg...
                         // Strip and quotes surrounding the argument...
-                        splitParams[0] = m_remover.Replace(splitParams[0], "$1");
+                        splitParams[0] = m_quoteRemover.Replace(splitParams[0], "$1");
                         AddNameValuePairToCollection(currentArgSwitchName, splitParams[0]);
                         currentArgSwitchName = null;
                     }
@@ -144,7 +144,7 @@ namespace Sage.Parser.Parsers.CommandLine
                     }
 
                     currentArgSwitchName = splitParams[1];
-                    splitParams[2] = m_remover.Replace(splitParams[2], "$1");
+                    splitParams[2] = m_quoteRemover.Replace(splitParams[2], "$1");
                     AddNameValuePairToCollection(currentArgSwitchName, splitParams[2]);
                     currentArgSwitchName = null;
 
@@ -345,11 +345,11 @@ namespace Sage.Parser.Parsers.CommandLine
         private const char m_dashArgDelim = '-';
         private const char m_slashArgDelim = '/';
 
-        private Regex m_spliter
+        private Regex m_argSplitter
             = new Regex(@"^-{1,2}|^/|=|:", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
         // Removes starting and ending quotes from the value...
-        private Regex m_remover
+        private Regex m_quoteRemover
             = new Regex(@"^['""]?(.*?)['""]?$", RegexOptions.Compiled | RegexOptions.IgnoreCase);
     }
 }
